@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -10,13 +11,37 @@ public static class Game
 {
     public static void Fresh(string scene, params int[] joined)
     {
-        Host.Reset(scene);
-        foreach (System.Type t in new[] { typeof(PlayersPlaying), typeof(TournamentMode), typeof(CheckpointCheckers) })
-            t.TypeInitializer.Invoke(null, null);
+        Reset(scene);
         PlayersPlaying.SetFalse();
         PlayersPlaying.LookatOnetimeUsed = true;
         foreach (int p in joined) PlayersPlaying.SetActivePlayer(p);
         PlayersPlaying.ResetPlayersAlive();
+    }
+
+    /// <summary>No player joined yet: the first cursor's Update sets the players up.</summary>
+    public static void Reset(string scene)
+    {
+        Host.Reset(scene);
+        foreach (System.Type t in new[] { typeof(PlayersPlaying), typeof(TournamentMode), typeof(CheckpointCheckers) })
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+            {
+                object value = f.GetValue(null);
+                if (value is IDictionary map) map.Clear();
+                else if (value is IList list) { if (list is System.Array array) System.Array.Clear(array); else list.Clear(); }
+                else if (!f.IsLiteral && f.FieldType.IsValueType) f.SetValue(null, System.Activator.CreateInstance(f.FieldType));
+            }
+        PlayersPlaying.SetMenuLoadingScreen = true;
+    }
+
+    public static Camera MainCamera()
+    {
+        GameObject go = new GameObject("Main Camera") { tag = "MainCamera" };
+        return go.AddComponent<Camera>();
+    }
+
+    public static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f)
+    {
+        Assert.True(Vector3.Distance(expected, actual) < tolerance, "expected " + expected + ", got " + actual);
     }
 
     /// <summary>Presses a button for one frame, then lets it go.</summary>
