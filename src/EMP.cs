@@ -27,11 +27,6 @@ public class EMP : MonoBehaviour
         tempPlayerList = new GameObject[4];
 
         tempPlayerList = GameObject.FindGameObjectsWithTag("Player");
-        // These logs assume at least four objects tagged "Player" and throw otherwise.
-        Debug.Log(tempPlayerList[0].name);
-        Debug.Log(tempPlayerList[1].name);
-        Debug.Log(tempPlayerList[2].name);
-        Debug.Log(tempPlayerList[3].name);
 
 
         for (int i = 0; i < tempPlayerList.Length; i++)
