@@ -20,9 +20,7 @@ public static class Arena
         GameObject manager = new GameObject("PowerUpManager") { tag = "PowerUpManager" };
         PowerUpSpawner spawner = manager.AddComponent<PowerUpSpawner>();
         manager.AddComponent<PowerUpHandler>();
-        GameObject list = new GameObject("PowerUpList");
-        list.transform.SetParent(manager.transform, false);
-        Host.Set(spawner, "PowerUpList", list);
+        Host.Set(spawner, "PowerUpList", Host.Prefab("PowerUpList"));
 
         foreach (int p in players) Player(p, new Vector3(p * 3, 0, 0));
     }

@@ -110,14 +110,13 @@ public class ItemTests
         Assert.True((later - first + 360) % 360 > 180 != ((used.transform.eulerAngles.z - later + 360) % 360 > 180), "the swing turns back");
 
         Arena.Find(2).transform.position = Arena.Find(1).transform.position + new Vector3(0.6f, 0, 0);
-        Host.Frame();
-        Host.Frame();
+        Host.Run(0.05f);
         Assert.False(Arena.Find(2).GetComponent<PlayerController>().enabled);
         Assert.True(Arena.Find(1).GetComponent<PlayerController>().enabled);
         Arena.Find(2).transform.position = new Vector3(50, 0, 0);
-        Host.Frame();
+        Host.Run(0.05f);
         Arena.Find(2).transform.position = Arena.Find(1).transform.position + new Vector3(0.6f, 0, 0);
-        Host.Frame();
+        Host.Run(0.05f);
         Assert.Single(Arena.Find(2).GetComponentsInChildren<Transform>(), t => t.name == "StunFx(Clone)");
 
         Host.Run(5);
