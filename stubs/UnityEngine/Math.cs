@@ -94,18 +94,18 @@ namespace UnityEngine
             get
             {
                 float m12 = 2 * (y * z - w * x);
-                float ex, ey, ez;
+                float ey, ez;
+                float m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z);
+                float ex = (float)Math.Atan2(-m12, Math.Sqrt(m10 * m10 + m11 * m11));
                 if (Math.Abs(m12) > 0.99999f)
                 {
-                    ex = (float)Math.Asin(-Mathf.Clamp(m12, -1, 1));
                     ey = (float)Math.Atan2(-(2 * (x * z - w * y)), 1 - 2 * (y * y + z * z));
                     ez = 0;
                 }
                 else
                 {
-                    ex = (float)Math.Asin(-m12);
                     ey = (float)Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-                    ez = (float)Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
+                    ez = (float)Math.Atan2(m10, m11);
                 }
                 return new Vector3(Deg(ex), Deg(ey), Deg(ez));
             }
