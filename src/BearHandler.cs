@@ -97,12 +97,9 @@ public class BearHandler : MonoBehaviour
 
 
         int temp = 1;   // Represents a player, for example player 1, 2 etc.
-        // Requires player 1 to be active; otherwise this key lookup throws.
-        float tempFloat = playerList[1];    // Represents the last shortest distance, first set to player 1 - bear distance.
+        float tempFloat = float.MaxValue;    // Represents the last shortest distance; any joined player's distance is shorter.
 
-        // Scans only keys up to the count of active players, so a gap in player numbers leaves out
-        // the highest-numbered player.
-        for (int i = 1; i < amountOfPlayers + 1; i++)
+        for (int i = 1; i <= 4; i++)
         {
             if (playerList.ContainsKey(i))  // Checks if player is played or not.
             {

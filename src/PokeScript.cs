@@ -56,6 +56,7 @@ public class PokeScript : MonoBehaviour
         }
         else if (Input.GetButtonDown("ActionA_Player" + playerNumber) && !InRage && scoreMotor.GetPoints(playerStatsHandler.PlayerNumber) > 0)
         {
+            Fire();
         }
         
     }
