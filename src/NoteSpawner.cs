@@ -122,14 +122,14 @@ public class NoteSpawner : MonoBehaviour {
             float time = float.Parse(line.Substring(1));
             notesToSpawn.Add(new TempNote(type, time));
 
-            playerTurns.Add(playerTurn);
-            playerTurn++;
-            playerTurn %= 4;
             // Skips inactive players, so turns only cycle among those who are playing.
             while (PlayersPlaying.GetPlayerActive(playerTurn+1) == false) {
                 playerTurn++;
                 playerTurn %= 4;
             }
+            playerTurns.Add(playerTurn);
+            playerTurn++;
+            playerTurn %= 4;
         }
     }
 
