@@ -16,9 +16,9 @@ public class Car : MonoBehaviour
 	// The rigidbody is used to simulate physics on the colliders when colliding.
 	new Rigidbody rigidbody;
 
-	// Vector2 Properties
+	// Vector3 Properties
 	// Used to set and get the cars velocity outside the class.
-	public Vector2 Velocity
+	public Vector3 Velocity
 	{
 		get
 		{
