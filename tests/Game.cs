@@ -22,7 +22,7 @@ public static class Game
     public static void Reset(string scene)
     {
         Host.Reset(scene);
-        foreach (System.Type t in new[] { typeof(PlayersPlaying), typeof(TournamentMode), typeof(CheckpointCheckers) })
+        foreach (System.Type t in new[] { typeof(PlayersPlaying), typeof(TournamentMode), typeof(CheckpointCheckers), typeof(GameLogger) })
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
             {
                 object value = f.GetValue(null);
