@@ -148,6 +148,9 @@ public class HubTests
         logic.FinalizeVoteChangeScene();
         Host.Frame();
         Assert.Equal("Dance", Host.Loaded[0]);
+        logic.ChangeScene("Shop");
+        Host.Frame();
+        Assert.Equal("Shop", Host.Loaded[1]);
     }
 
     [Fact]

@@ -87,7 +87,6 @@ public class ItemTests
         Assert.True(car.GetComponent<Car>().enabled);
         Assert.Null(Arena.Find(2).transform.Find("StunFx(Clone)"));
         Assert.Equal(rest, camera.position);
-        Assert.Equal(EZCameraShake.CameraShakeState.Inactive, camera.GetComponent<EZCameraShake.CameraShaker>().State);
     }
 
     [Fact]

@@ -77,15 +77,17 @@ public class TournamentTests
         logic.StartTournament();
 
         int mapsPlayed = 0;
-        bool started = false;
+        int mapLoadedAt = -1;
         string placedFirst = null;
         while (SceneManager.GetActiveScene().name != "MainMenu" && Time.time < 200)
         {
             Host.Frame();
             string scene = SceneManager.GetActiveScene().name;
-            // A frame after the map loads its scripts have started.
-            if (scene.StartsWith("Map") && Host.Loaded.Count(s => s.StartsWith("Map")) > mapsPlayed && !(started = !started))
+            // A frame after the map loads, its scripts have started.
+            if (scene.StartsWith("Map") && Host.Loaded.Count(s => s.StartsWith("Map")) > mapsPlayed && mapLoadedAt < 0) mapLoadedAt = Time.frameCount;
+            else if (mapLoadedAt >= 0 && Time.frameCount > mapLoadedAt)
             {
+                mapLoadedAt = -1;
                 // Each map: player 1 scores its map number, players 2 and 3 score 2, player 4 nothing.
                 mapsPlayed++;
                 ScoreMotor score = Object.FindObjectOfType<ScoreMotor>();

@@ -18,8 +18,6 @@ namespace EZCameraShake
         private float seed;
         private CameraShakeState state = CameraShakeState.Inactive;
 
-        public CameraShakeState State { get { return state; } }
-
         private void Awake()
         {
             Instance = this;

@@ -15,7 +15,6 @@ namespace UnityStandardAssets.Vehicles.Car
         private float m_Speed;
 
         public float CurrentSteerAngle { get; private set; }
-        public float CurrentSpeed { get { return m_Speed; } }
 
         private void Start()
         {
