@@ -62,8 +62,16 @@ public class LightningScript : MonoBehaviour
                 amountOfPlayers++;
             }
         }
-        // Example: three active players make amountOfPlayers 4, so isGod is 1, 2 or 3.
-        isGod = Random.Range(1, amountOfPlayers);
+        // Picks the pick-th joined player: with players 2 and 3 joined, pick 1 is player 2 and
+        // pick 2 is player 3.
+        int pick = Random.Range(1, amountOfPlayers);
+        for (isGod = 1; pick > 1 || !PlayersPlaying.GetPlayerActive(isGod); isGod++)
+        {
+            if (PlayersPlaying.GetPlayerActive(isGod))
+            {
+                pick--;
+            }
+        }
         AudioSource.PlayClipAtPoint(backgroundMusic, Camera.main.transform.position);
 
         foreach(var script in disabledObjects)

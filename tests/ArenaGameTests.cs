@@ -15,10 +15,10 @@ public class ArenaGameTests
         return tile;
     }
 
-    [Fact]
-    public void TheLightningGodFloatsThenStrikesWhereItStands()
+    static LightningScript Summon(int seed, params int[] joined)
     {
-        Game.Fresh("LightningGod", 1, 2);
+        Game.Fresh("LightningGod", joined);
+        Host.Reset("LightningGod", seed);
         Arena.Build(1, 2, 3, 4);
         GameObject strike = Host.Prefab("Lightning");
         strike.AddComponent<Rigidbody>();
@@ -33,7 +33,13 @@ public class ArenaGameTests
         god.backgroundMusic = new AudioClip();
         god.disabledObjects = new MonoBehaviour[] { Arena.Find(1).GetComponent<PlayerController>(), Arena.Find(2).GetComponent<PlayerController>() };
         Host.Frame();
+        return god;
+    }
 
+    [Fact]
+    public void TheLightningGodFloatsThenStrikesWhereItStands()
+    {
+        LightningScript god = Summon(1, 1, 2);
         Assert.Contains(god.isGod, new[] { 1, 2 });
         GameObject chosen = Arena.Find(god.isGod);
         Vector3 start = chosen.transform.position;
@@ -57,6 +63,13 @@ public class ArenaGameTests
         GameObject tile = Tile("Tile", new Vector3(7, 5, 7));
         Host.Run(3);
         Assert.False(tile.activeSelf);
+    }
+
+    [Fact]
+    public void TheLightningGodIsAlwaysAJoinedPlayer()
+    {
+        int[] gods = Enumerable.Range(0, 8).Select(seed => Summon(seed, 2, 4).isGod).ToArray();
+        Assert.Equal(new[] { 2, 4 }, gods.Distinct().OrderBy(g => g));
     }
 
     [Fact]
