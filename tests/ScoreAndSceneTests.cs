@@ -72,11 +72,10 @@ public class ScoreAndSceneTests
     {
         Game.Fresh("MainMenu");
         GameLogger.WriteStory("Too early", "nothing is written");
-        int before = Directory.Exists("Logs") ? Directory.GetDirectories("Logs").Length : 0;
+        string[] before = Directory.Exists("Logs") ? Directory.GetDirectories("Logs") : new string[0];
         new GameObject("GameLogger").AddComponent<GameLogger>();
         Host.Frame();
-        string session = Directory.GetDirectories("Logs").OrderBy(d => File.GetCreationTimeUtc(d)).ThenBy(d => int.Parse(Path.GetFileName(d))).Last();
-        Assert.Equal(before + 1, Directory.GetDirectories("Logs").Length);
+        string session = Directory.GetDirectories("Logs").Except(before).Single();
         PlayersPlaying.SetActivePlayer(2);
         Host.Run(1);
         GameLogger.StartNewEpoch();
