@@ -81,7 +81,6 @@ public class BearHandler : MonoBehaviour
     {
         Dictionary<int, float> playerList = new Dictionary<int, float>();
 
-        int amountOfPlayers = 0;
 
         for (int i = 0; i < 4; i++)
         {
@@ -90,7 +89,6 @@ public class BearHandler : MonoBehaviour
             if (PlayersPlaying.GetPlayerActive(i + 1))  // Makes sure there is an avatar connected to the spawn position
             {
                 playerList.Add(i + 1, CalculateDistance(i));
-                amountOfPlayers++;
             }
         }
 
