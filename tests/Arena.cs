@@ -8,10 +8,9 @@ public static class Arena
 
     public static void Build(params int[] players)
     {
-        GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        Camera camera = Game.MainCamera();
         camera.transform.position = new Vector3(0, 10, -10);
-        camera.AddComponent<Camera>();
-        camera.AddComponent<EZCameraShake.CameraShaker>();
+        camera.gameObject.AddComponent<EZCameraShake.CameraShaker>();
         Score = KillStealDefendScene.BuildScoreSystem();
         new GameObject("LoadSceneScript").AddComponent<LoadSceneScript>();
         new GameObject("ItemHandler").AddComponent<ItemHandler>();

@@ -8,13 +8,6 @@ public class DanceTests
 {
     static NoteSpawner spawner;
 
-    static GameObject Named(string name, Vector3 position)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.position = position;
-        return go;
-    }
-
     static GameObject ImagePrefab(string name)
     {
         GameObject go = Host.Prefab(name);
@@ -45,10 +38,10 @@ public class DanceTests
         string[] goals = { "GoalLeft", "GoalRight", "GoalUp", "GoalDown" };
         for (int i = 0; i < 4; i++)
         {
-            Named(goals[i], new Vector3(i * 100, 0, 0));
-            Named(goals[i] + "_defaultPos", new Vector3(i * 100, 0, 0));
-            Named("PopupTextParent_" + (i + 1), new Vector3(i * 100, 50, 0));
-            Named("Player" + (i + 1), new Vector3(i * 100, -50, 0));
+            Game.At(goals[i], new Vector3(i * 100, 0, 0));
+            Game.At(goals[i] + "_defaultPos", new Vector3(i * 100, 0, 0));
+            Game.At("PopupTextParent_" + (i + 1), new Vector3(i * 100, 50, 0));
+            Game.At("Player" + (i + 1), new Vector3(i * 100, -50, 0));
         }
         GameObject text = Host.Prefab("NoteText");
         text.AddComponent<Text>();

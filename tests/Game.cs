@@ -39,6 +39,14 @@ public static class Game
         return go.AddComponent<Camera>();
     }
 
+    /// <summary>An empty object at a world position, as a marker or a figure.</summary>
+    public static GameObject At(string name, Vector3 position)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.position = position;
+        return go;
+    }
+
     public static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f)
     {
         Assert.True(Vector3.Distance(expected, actual) < tolerance, "expected " + expected + ", got " + actual);

@@ -10,13 +10,6 @@ public class TournamentTests
 {
     static readonly string[] LoadingScreens = { "LoadingScreenKSD", "LoadingScreenBombDrop", "LoadingScreenLG", "LoadingScreenLavaMap", "LoadingScenePokeTheBear" };
 
-    static GameObject Figure(string name, Vector3 position)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.position = position;
-        return go;
-    }
-
     /// <summary>The scenes a tournament passes through, each with the scripts that move it on.</summary>
     static void TournamentScenes()
     {
@@ -44,8 +37,8 @@ public class TournamentTests
             string[] places = { "FirstPlace", "SecondPlace", "ThirdPlace", "ForthPlace" };
             for (int i = 0; i < 4; i++)
             {
-                Host.Set(placement, places[i], Figure(places[i], new Vector3(i * 10, 0, 0)));
-                Host.Set(placement, "Player" + (i + 1), Figure("Player" + (i + 1), new Vector3(0, 0, -5)));
+                Host.Set(placement, places[i], Game.At(places[i], new Vector3(i * 10, 0, 0)));
+                Host.Set(placement, "Player" + (i + 1), Game.At("Player" + (i + 1), new Vector3(0, 0, -5)));
             }
             Host.Set(placement, "textValuePlacement", new[] { 1, 2, 3 }.Select(i => KillStealDefendScene.NewText("Place" + i, canvas.transform)).ToArray());
         };
@@ -60,8 +53,8 @@ public class TournamentTests
             GameObject canvas = new GameObject("Canvas");
             KillStealDefendScene.NewText("WinnerLabel", canvas.transform);
             TournamentModeEndScene end = new GameObject("EndScene").AddComponent<TournamentModeEndScene>();
-            Host.Set(end, "FirstPlace", Figure("FirstPlace", new Vector3(0, 2, 0)));
-            for (int i = 1; i <= 4; i++) Host.Set(end, "Player" + i, Figure("Player" + i, new Vector3(i, 0, -5)));
+            Host.Set(end, "FirstPlace", Game.At("FirstPlace", new Vector3(0, 2, 0)));
+            for (int i = 1; i <= 4; i++) Host.Set(end, "Player" + i, Game.At("Player" + i, new Vector3(i, 0, -5)));
         };
     }
 
