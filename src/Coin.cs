@@ -35,9 +35,7 @@ public class Coin : MonoBehaviour
             // six letters are parsed.
             int PlayerNumber = Int32.Parse(other.name.Substring(6));
             
-            // Only the model is destroyed, so the trigger stays and touching it again gives 5 more
-            // points.
-            Destroy(CoinModel);
+            Destroy(gameObject);
             SM.ChangePoints(PlayerNumber, 5);
         }
     }

@@ -72,13 +72,13 @@ public class GameLogger : MonoBehaviour
 
         // Only one minute is carried per frame, which is enough since a frame is far shorter than
         // a minute.
-        if (sessionTimeSeconds > 60f)
+        if (sessionTimeSeconds >= 60f)
         {
             sessionTimeMinutes++;
             sessionTimeSeconds %= 60;
         }
 
-        if (sessionTimeMinutes > 60)
+        if (sessionTimeMinutes >= 60)
         {
             sessionTimeHours++;
             sessionTimeMinutes %= 60;

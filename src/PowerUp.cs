@@ -46,9 +46,8 @@ public class PowerUp : MonoBehaviour
 
     void RandomPowerUp()
     {
-        // Random.Range with ints excludes the upper bound, so with 6 children this picks 1..4,
-        // skipping both child 0 and the last child.
-        int index = Random.Range(1, powerUpSpawner.numberOfAllowedPowerUps - 1);
+        // Random.Range with ints excludes the upper bound: any child but 0.
+        int index = Random.Range(1, powerUpSpawner.numberOfAllowedPowerUps);
         TypeOfPowerUp = powerUpSpawner.allowedPowerUps[index].GetComponent<PowerUp>().typeOfPowerUp;
     }
 

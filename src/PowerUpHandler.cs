@@ -179,8 +179,7 @@ public class PowerUpHandler : MonoBehaviour
     void StartGetInvisible()
     {
         playerStatsHandler.gameObject.GetComponent<MeshRenderer>().enabled = false;
-        // Only the grandchild's renderer is hidden here, while the end action re-enables the
-        // child's renderer as well.
+        playerStatsHandler.gameObject.transform.GetChild(0).gameObject.GetComponent<MeshRenderer>().enabled = false;
         playerStatsHandler.gameObject.transform.GetChild(0).GetChild(0).gameObject.GetComponent<MeshRenderer>().enabled = false;
     }
 

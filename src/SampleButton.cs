@@ -36,12 +36,11 @@ public class SampleButton : MonoBehaviour {
 
     public void HandleClick()
     {
-        // A player can hold only one item; clicks are ignored once the slot is filled.
-        if(itemHandler.playerItem[playerId-1] == null)
+        // A player can hold only one item, and only one the other shop can pay for; other clicks
+        // are ignored.
+        if(itemHandler.playerItem[playerId-1] == null && shopScrollList.otherShop.gold >= item.price)
         {
             itemHandler.SetItem(item, playerId);
-            // The item is handed to the player before the gold check, so it is given even if the
-            // transfer is refused.
             shopScrollList.TryTransferItemToOtherShop(item);
         }
         

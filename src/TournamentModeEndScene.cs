@@ -132,6 +132,7 @@ public class TournamentModeEndScene : MonoBehaviour
         if (Timer < 0)
         {
             loadSceneScript.ChangeScene("MainMenu");
+            TournamentMode.Activate = false;
             Timer = 15f;
         }
     }

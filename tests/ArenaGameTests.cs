@@ -127,7 +127,13 @@ public class ArenaGameTests
         Arena.Find(2).transform.position = at;
         Host.Run(0.05f);
         Assert.Equal(5, Arena.Score.GetPoints(2));
-        Assert.Null(spawned.transform.Find("CoinModel"));
+        Assert.True(spawned == null);
+        // Walking onto the spot again pays nothing more.
+        Arena.Find(2).transform.position = Vector3.zero;
+        Host.Run(0.05f);
+        Arena.Find(2).transform.position = at;
+        Host.Run(0.05f);
+        Assert.Equal(5, Arena.Score.GetPoints(2));
     }
 
     [Fact]
@@ -184,11 +190,10 @@ public class ArenaGameTests
     public void ClocksCountDownEnableScriptsAndCallTheWinner()
     {
         Game.Fresh("Clocks", 1, 2);
+        // The countdown starts before the players: their controllers are turned off before their Start.
+        GameObject countdownObject = new GameObject("Countdown");
         Arena.Build(1, 2);
-        Host.Frame();
-        Arena.Score.ChangePoints(2, 3);
-
-        Countdown countdown = new GameObject("Countdown").AddComponent<Countdown>();
+        Countdown countdown = countdownObject.AddComponent<Countdown>();
         Host.Set(countdown, "time", 3f);
         Host.Set(countdown, "textObject", KillStealDefendScene.NewText("CountText"));
         countdown.countDownSound = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
@@ -209,6 +214,7 @@ public class ArenaGameTests
         Host.Set(repeat, "intervalSeconds", 1.5f);
 
         Host.Frame();
+        Arena.Score.ChangePoints(2, 3);
         Assert.False(countdown.disabledObjects[0].enabled);
         Host.Run(1.1f);
         Assert.Equal("2", Host.Get<Text>(countdown, "textObject").text);

@@ -83,12 +83,15 @@ public class BombDropTests
         GameObject list = Host.Get<GameObject>(GameObject.Find("PowerUpManager").GetComponent<PowerUpSpawner>(), "PowerUpList");
         foreach (int type in new[] { 0, 1, 4, 6 }) PowerUpPrefab(type).transform.SetParent(list.transform, false);
         Host.Frame();
+        System.Collections.Generic.SortedSet<int> types = new System.Collections.Generic.SortedSet<int>();
         for (int i = 0; i < 10; i++)
         {
             PowerUp random = Object.Instantiate(list.transform.GetChild(0).gameObject).GetComponent<PowerUp>();
             Host.Frame();
-            Assert.Contains(random.TypeOfPowerUp, new[] { 1, 4 });
+            types.Add(random.TypeOfPowerUp);
         }
+        // Any child but the first, the last one too.
+        Assert.Equal(new[] { 1, 4, 6 }, types);
     }
 
     [Fact]
@@ -130,8 +133,7 @@ public class BombDropTests
 
         MeshRenderer[] renderers = stats.GetComponentsInChildren<MeshRenderer>();
         handler.StartPowerUp(6, stats);
-        Assert.False(renderers[0].enabled);
-        Assert.False(renderers[2].enabled);
+        Assert.True(System.Array.TrueForAll(renderers, r => !r.enabled));
         handler.EndPowerUp(6, stats);
         Assert.True(System.Array.TrueForAll(renderers, r => r.enabled));
     }

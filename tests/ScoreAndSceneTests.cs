@@ -81,13 +81,14 @@ public class ScoreAndSceneTests
         GameLogger.StartNewEpoch();
         UnityEngine.SceneManagement.SceneManager.LoadScene("MinigameHub");
         Host.Frame();
+        Host.Run(3599, 1);
         Host.Quit();
 
         string[] lines = File.ReadAllLines(Path.Combine(session, "Story.txt"));
         Assert.StartsWith("Session started.;The session was created at [", lines[0]);
         Assert.Matches(@"^Player 2 connected;Signed in and is able to play\.;0;0;[0-9.]+$", lines[1]);
         Assert.StartsWith("Epoch; ;0;0;1", lines[2]);
-        Assert.StartsWith("Session ended.;The session ended and the total game session was 0 hours, 0 minutes and 1", lines[3]);
+        Assert.StartsWith("Session ended.;The session ended and the total game session was 1 hours, 0 minutes and 0", lines[3]);
         Assert.Equal(4, lines.Length);
     }
 

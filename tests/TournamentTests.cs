@@ -111,6 +111,14 @@ public class TournamentTests
         }
         expected.AddRange(new[] { "TournamentModeEndScene", "MainMenu" });
         Assert.Equal(expected, Host.Loaded);
+
+        // The tournament is over: a single game after it goes back to the hub and awards nothing.
+        Assert.False(TournamentMode.Activate);
+        Host.BuildScenes = new List<string> { "MainMenu", "MinigameHub" };
+        SceneManager.LoadScene("Map" + maps[0]);
+        Host.Run(5);
+        Assert.Equal("MinigameHub", SceneManager.GetActiveScene().name);
+        Assert.Equal(new[] { 75, 70, 70, 45 }, Enumerable.Range(0, 4).Select(TournamentMode.GetScore));
     }
 
     [Fact]
@@ -193,6 +201,13 @@ public class TournamentTests
         shop.contentPanel.GetChild(0).GetComponent<SampleButton>().SetPlayerId(2);
         shop.contentPanel.GetChild(0).GetComponent<SampleButton>().button.onClick.Invoke();
         Assert.Equal(2, shop.contentPanel.childCount);
+
+        // A click the wallet can't pay for gives nothing and moves no gold.
+        wallet.gold = 2;
+        shop.contentPanel.GetChild(1).GetComponent<SampleButton>().SetPlayerId(3);
+        shop.contentPanel.GetChild(1).GetComponent<SampleButton>().button.onClick.Invoke();
+        Assert.Null(items.playerItem[2]);
+        Assert.Equal(new[] { 25, 2 }, new[] { shop.gold, wallet.gold });
 
         // The item handler goes with the players into the next map; that map's own copy goes.
         Host.Scenes["LoadingScreenBombDrop"] = () => new GameObject("ItemHandler").AddComponent<ItemHandler>();
