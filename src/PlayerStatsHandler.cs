@@ -124,7 +124,8 @@ public class PlayerStatsHandler : MonoBehaviour {
 		Debug.Log("Kill player! " + gameObject.transform.name);
         gameObject.GetComponent<PlayerMotor>().enabled = false;
         gameObject.GetComponent<PlayerController>().enabled = false;
-        if (PlayingBombDrop == true)
+        // Only the first death pays out; later hits on a dead player award nothing more.
+        if (PlayingBombDrop == true && !isplayerdead)
         {
             scoreMotor.KillEffect(PlayerNumber);
             // Awards a point to every active player, including the dying one, since this player

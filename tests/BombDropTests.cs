@@ -242,9 +242,11 @@ public class BombDropTests
         Assert.Equal(0, Arena.Stats(1).Health);
         Assert.False(Arena.Find(1).GetComponent<PlayerMotor>().enabled);
         Assert.Equal(2, PlayersPlaying.PlayersAlive);
+        Assert.Equal(1, Arena.Score.GetPoints(2));
+        // A hit on the dead player pays nothing more.
         Arena.Stats(1).GetComponent<HealthBar>().ChangeHealth(-25);
         Assert.Equal(2, PlayersPlaying.PlayersAlive);
-        Assert.True(Arena.Score.GetPoints(2) > 0);
+        Assert.Equal(1, Arena.Score.GetPoints(2));
         Assert.Equal(0, Arena.Score.GetPoints(1));
     }
 }
