@@ -60,15 +60,19 @@ public class OnUseAbilites : MonoBehaviour
             slowIcon.SetActive(false);
         }
 
-        // Speed is only reset once both effects have run out and the fast-speed flag is off, so an
-        // active boost or slow is never undone early.
+        // Speed is only reset once both effects have run out, so an active boost or slow is never
+        // undone early; while fast speed is on it goes back to the fast speed.
         if (slowtime <= 0 && speedtime <= 0 && !PSH.GetFastSpeed)
         {
             PSH.ResetSpeed();
         }
+        else if (slowtime <= 0 && speedtime <= 0)
+        {
+            PSH.FastasFuckBoy();
+        }
 
-        // Clamping runs after both adjustments so Speed ends each frame between 1 and 4 (no upper
-        // cap while fast speed is on).
+        // Clamping runs after both adjustments so Speed ends each frame between 1 and 4 (8, the
+        // fast speed, while fast speed is on).
         CheckSpeed();
 
         speedtime -= Time.deltaTime;
@@ -101,7 +105,8 @@ public class OnUseAbilites : MonoBehaviour
     {
         // Each enemy gets its own 5-second slow timer; pressing again restarts it rather than
         // stacking.
-        if (Input.GetButtonDown("ActionY_Player" + PlayerNumber) && scoreMotor.GetPoints(PlayerNumber) >= 10) {
+        // X, since Y uses the player's item.
+        if (Input.GetButtonDown("ActionX_Player" + PlayerNumber) && scoreMotor.GetPoints(PlayerNumber) >= 10) {
             for (int i = 0; i < Enemyplayers.Length; i++) {
                 OnUseAbilites OUA = Enemyplayers[i].GetComponent<OnUseAbilites>();
                 OUA.DecreeseMovmentSpeed();
@@ -122,6 +127,10 @@ public class OnUseAbilites : MonoBehaviour
         if(PSH.Speed > 4 && !PSH.GetFastSpeed)
         {
             PSH.Speed = 4;
+        }
+        if(PSH.Speed > 8)
+        {
+            PSH.Speed = 8;
         }
     }
     /// <summary>

@@ -160,10 +160,16 @@ public class ArenaGameTests
         Assert.Equal(4, Arena.Stats(1).Speed);
         Assert.True(GameObject.Find("SpeedIcon1") != null);
 
-        Game.Tap("ActionY_Player1");
+        Game.Tap("ActionX_Player1");
         Assert.Equal(9, Arena.Score.GetPoints(1));
         Arena.Score.ChangePoints(1, 1);
+        // Y uses the held item and leaves the points and the others alone.
+        Arena.Give(1, Arena.ItemPrefab<BirdImunity>());
         Game.Tap("ActionY_Player1");
+        Assert.True(Arena.Stats(1).UseBirdImunity);
+        Assert.Equal(10, Arena.Score.GetPoints(1));
+        Assert.Equal(3, Arena.Stats(2).Speed);
+        Game.Tap("ActionX_Player1");
         Assert.Equal(0, Arena.Score.GetPoints(1));
         Assert.Equal(1, Arena.Stats(2).Speed);
 
@@ -180,10 +186,18 @@ public class ArenaGameTests
         Assert.Equal(3, Arena.Stats(1).Speed);
         Assert.Equal(3, Arena.Stats(2).Speed);
 
-        // No cap while the fast item is on.
+        // While the fast item is on, a boost keeps the fast speed and a slow ends back at it.
         Arena.Stats(1).FastasFuckBoy();
-        Host.Frame();
+        Arena.Stats(2).FastasFuckBoy();
+        Arena.Score.ChangePoints(1, 15);
+        Game.Tap("ActionB_Player1");
+        Game.Tap("ActionX_Player1");
+        Host.Run(1);
         Assert.Equal(8, Arena.Stats(1).Speed);
+        Assert.Equal(1, Arena.Stats(2).Speed);
+        Host.Run(4.1f);
+        Assert.Equal(8, Arena.Stats(1).Speed);
+        Assert.Equal(8, Arena.Stats(2).Speed);
     }
 
     [Fact]
