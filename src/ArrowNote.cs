@@ -155,7 +155,8 @@ public class ArrowNote : MonoBehaviour {
 
     public void HitMiss(int playerNr) {
         scoreMotor.ChangePoints(playerNr + 1, -1);
-        alive = false;
+        // Another player's miss leaves the note to its owner.
+        if (playerNr == ownerNr) { alive = false; }
 
         GameObject parent = GameObject.Find("PopupTextParent_" + (playerNr + 1));
         GameObject hitText = Instantiate(noteTextsPrefab, parent.transform);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Reads a level file, assigns each note to an active player in turn, and spawns each note
@@ -100,8 +101,8 @@ public class NoteSpawner : MonoBehaviour {
         // The first line holds the song length in seconds; every following line is a direction
         // letter followed by a hit time, e.g. "L12.5".
         string path = "Assets/Scripts/GameSpecific/DanceDance/Levels/" + levelName + ".txt";
-        StreamReader reader = new StreamReader(path);
-        songLength = float.Parse(reader.ReadLine());
+        using StreamReader reader = new StreamReader(path);
+        songLength = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
 
         int playerTurn = 0;
 
@@ -119,7 +120,7 @@ public class NoteSpawner : MonoBehaviour {
         while (!reader.EndOfStream) {
             string line = reader.ReadLine();
             char type = line[0];
-            float time = float.Parse(line.Substring(1));
+            float time = float.Parse(line.Substring(1), CultureInfo.InvariantCulture);
             notesToSpawn.Add(new TempNote(type, time));
 
             // Skips inactive players, so turns only cycle among those who are playing.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -114,7 +115,11 @@ public class DanceTests
     public void NotesGoToEachJoinedPlayerAndPressesScoreByTiming()
     {
         Game.Fresh("Dance", 1, 2, 3);
+        // The level reads the same where a comma is the decimal separator.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         BuildStage();
+        CultureInfo.CurrentCulture = culture;
         int[] expected = new int[4];
         HashSet<int> owners = new HashSet<int>();
         int index = 0;
@@ -128,7 +133,8 @@ public class DanceTests
                 case 0: expected[owner] += 4; return (0f, owner);
                 case 1: expected[owner] += 2; return (0.04f, owner);
                 case 2: expected[owner] += 1; return (-0.07f, owner);
-                case 3: expected[owner % 3 + 1] -= 1; return (0f, owner % 3 + 1);
+                // Another player's press is their miss, and the note stays the owner's to miss.
+                case 3: expected[owner % 3 + 1] -= 1; expected[owner] -= 1; return (0f, owner % 3 + 1);
                 default: expected[owner] -= 1; return null;
             }
         });
