@@ -71,8 +71,8 @@ public class BearHandler : MonoBehaviour
         // GetClosestPlayer returns a one-based number, so subtract 1 for the array.
         bear.transform.position = Vector3.MoveTowards(bear.transform.position, players[temp - 1].transform.position, step);
 
-        // Faces along the negated target point, not the bear-to-player direction.
-        rigidbody.rotation = Quaternion.LookRotation(-Vector3.MoveTowards(bear.transform.position, players[temp - 1].transform.position, rotate), Vector3.up);
+        // Faces along the bear-to-player direction.
+        rigidbody.rotation = Quaternion.LookRotation(Vector3.MoveTowards(bear.transform.position, players[temp - 1].transform.position, rotate) - bear.transform.position, Vector3.up);
 
         
     }

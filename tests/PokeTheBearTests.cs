@@ -83,7 +83,9 @@ public class PokeTheBearTests
 
         // It rests, then runs to the closest player and strikes, halving their points.
         Walk(1, new Vector3(3, 0, 0));
-        Host.Run(6.5f);
+        Host.Run(5.5f);
+        Game.Near(Vector3.right, bear.transform.forward);
+        Host.Run(1);
         Game.Near(Arena.Find(1).transform.position, bear.transform.position, 0.5f);
         Assert.Equal(5, Arena.Score.GetPoints(1));
         Assert.True(bear.GetComponent<Animator>().GetBool("isAttacking"));
