@@ -62,7 +62,7 @@ public class Car : MonoBehaviour
 		// Set the cars spawn point to its current position.
 		spawnPosition = transform.position;
 
-		itemHandler = GameObject.Find("ItemHandler").GetComponent<ItemHandler>();
+		itemHandler = ItemHandler.Instance;
 		playerStatsHandler = GetComponent<PlayerStatsHandler>();
 	}
 

@@ -26,7 +26,7 @@ public class KillStealDefendController : MonoBehaviour
         turnHandler = GameObject.FindGameObjectWithTag("TurnHandler").GetComponent<TurnHandler>();
         scoreMotor = GameObject.FindGameObjectWithTag("ScoreSystem").GetComponent<ScoreMotor>();
 
-        itemHandler = GameObject.Find("ItemHandler").GetComponent<ItemHandler>();
+        itemHandler = ItemHandler.Instance;
 
         buttonImage = new GameObject[3];
 

@@ -23,10 +23,10 @@ public class PlayerController : MonoBehaviour {
         playerStatsHandler = GetComponent<PlayerStatsHandler>();
         playerNumber = playerStatsHandler.PlayerNumber;
         rigidBody = GetComponent<Rigidbody>();
-        // Needs an object tagged "PowerUpManager" and one named "ItemHandler" in the scene, or
-        // Start throws.
+        // Needs an object tagged "PowerUpManager" in the scene, or Start throws. The item handler
+        // is the kept one, not a copy a reloaded scene is about to destroy.
         powerUpSpawner = GameObject.FindGameObjectWithTag("PowerUpManager").GetComponent<PowerUpSpawner>();
-        itemHandler = GameObject.Find("ItemHandler").GetComponent<ItemHandler>();
+        itemHandler = ItemHandler.Instance;
 
         if (anim != null) {
              anim.SetBool("IdleTrigger",true);

@@ -21,7 +21,7 @@ public class SampleButton : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        itemHandler = GameObject.Find("ItemHandler").GetComponent<ItemHandler>();
+        itemHandler = ItemHandler.Instance;
 	}
 
     public void Setup(Item currentItem, ShopScrollList currentShopScrollList)
