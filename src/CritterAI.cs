@@ -68,7 +68,7 @@ public class CritterAI : MonoBehaviour
 
 
         // Move the critter in the direction run from all corners of players startling it
-        bodyCritter.MovePosition(bodyCritter.position - direction * speed * Time.fixedDeltaTime);
+        bodyCritter.MovePosition(bodyCritter.position - direction * speed * Time.deltaTime);
 
         // Look in desired direction
         bodyCritter.rotation = Quaternion.LookRotation(lookDirection, Vector3.up);

@@ -60,7 +60,7 @@ public class Laps : MonoBehaviour
                 GameLogger.WriteStory("Finished a lap.", "Player " + temInt + " completed a lap and now has " + scoreMotor.GetPoints(temInt) + " points.");
             }
             
-            if (!CheckpointCheckers.getIfCharacterhavePassed(other.GetComponent<Car>().playerNumber))
+            else if (!CheckpointCheckers.getIfCharacterhavePassed(other.GetComponent<Car>().playerNumber))
             {
                 Debug.Log(("Player" + other.GetComponent<Car>().playerNumber + " Has not passed the checkpoint!"));
             }

@@ -63,7 +63,7 @@ public class PowerUpSpawner : MonoBehaviour
                 //Increment the amount of power ups generated
                 NumOfSpawnedPowerUps++;
                 //Reset the timer
-                timer = Random.Range(1, 2);
+                timer = Random.Range(1f, 2f);
             }
         }
     }

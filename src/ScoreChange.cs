@@ -50,9 +50,7 @@ public class ScoreChange : MonoBehaviour
         //If ending time is reached, self destruct
         if (currentTime > endTime)
         {
-            // Destroy(this) removes only this script, leaving the text object in place at its last
-            // position and opacity.
-            Destroy(this);
+            Destroy(gameObject);
         }
 
         //This is the code that moves the object

@@ -170,6 +170,7 @@ public class TurnHandler : MonoBehaviour
         if (ScorePot <= 0)      // Ends game if point pot is less than or negative.
         {
             EndGame();    
+            return;
         }
 
         // Highest score among players; starts at 0, so a game won on zero points is not possible.
