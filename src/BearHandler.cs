@@ -202,8 +202,7 @@ public class BearHandler : MonoBehaviour
 
         for (int i = 0; i < players.Length; i++)
         {
-            // The flag is named InRage on PokeScript.
-            bool isInRange = players[i].GetComponent<PokeScript>().InRage; // checks if player is in range
+            bool isInRange = players[i].GetComponent<PokeScript>().InRange; // checks if player is in range
 
             if (isInRange)
             {
@@ -240,7 +239,7 @@ public class BearHandler : MonoBehaviour
 
         for (int i = 0; i < players.Length; i++)
         {
-            bool isInRange = players[i].GetComponent<PokeScript>().InRage; // checks if player is in range
+            bool isInRange = players[i].GetComponent<PokeScript>().InRange; // checks if player is in range
 
             if (isInRange && !players[i].GetComponent<PlayerStatsHandler>().UseBirdImunity) // checks if the player is immune or not
             {

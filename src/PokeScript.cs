@@ -5,10 +5,10 @@ using UnityEngine;
 public class PokeScript : MonoBehaviour
 {
     public int playerNumber;
-    private bool inRage;
+    private bool inRange;
 
     //Properties
-    public bool InRage { get => inRage; set => inRage = value; }
+    public bool InRange { get => inRange; set => inRange = value; }
 
     //The action object
     public GameObject projectile;
@@ -27,7 +27,7 @@ public class PokeScript : MonoBehaviour
         // Start needs exactly one object tagged "Bear" in the scene, or the GetComponent call
         // below has nothing to read.
         bear = GameObject.FindGameObjectWithTag("Bear");
-        bearHandler = (BearHandler) bear.GetComponent(typeof(BearHandler));
+        bearHandler = bear.GetComponent<BearHandler>();
         playerStatsHandler = GetComponent<PlayerStatsHandler>();
     }
 
@@ -35,7 +35,7 @@ public class PokeScript : MonoBehaviour
     void Update()
     {
         //If the player can poke and the button is pressed, then poke
-        if (Input.GetButtonDown("ActionA_Player" + playerNumber) && InRage)
+        if (Input.GetButtonDown("ActionA_Player" + playerNumber) && InRange)
         {
             floatingTextSpawner.CreateFloatingText("Poke!", transform);
             //Damage the bear.
@@ -54,7 +54,7 @@ public class PokeScript : MonoBehaviour
                 scoreMotor.KillEffect(playerNumber);
             }
         }
-        else if (Input.GetButtonDown("ActionA_Player" + playerNumber) && !InRage && scoreMotor.GetPoints(playerStatsHandler.PlayerNumber) > 0)
+        else if (Input.GetButtonDown("ActionA_Player" + playerNumber) && !InRange && scoreMotor.GetPoints(playerStatsHandler.PlayerNumber) > 0)
         {
             Fire();
         }
@@ -64,11 +64,11 @@ public class PokeScript : MonoBehaviour
     //Player can poke the bear if the trigger is entered
     private void OnTriggerEnter(Collider other)
     {
-        // InRage only tracks contact with the object tagged "Bear"; overlapping any other collider
+        // InRange only tracks contact with the object tagged "Bear"; overlapping any other collider
         // leaves it unchanged.
         if (other.tag == "Bear")
         {
-            InRage = true;
+            InRange = true;
         }
     }
 
@@ -77,7 +77,7 @@ public class PokeScript : MonoBehaviour
     {
         if (other.tag == "Bear")
         {
-            InRage = false;
+            InRange = false;
         }
     }
 

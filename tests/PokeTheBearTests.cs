@@ -55,7 +55,7 @@ public class PokeTheBearTests
         Game.Fresh("PokeTheBear", 1, 2);
         BuildDen(3, 1, 2);
         Walk(1, new Vector3(1, 0, 0));
-        Assert.True(Arena.Find(1).GetComponent<PokeScript>().InRage);
+        Assert.True(Arena.Find(1).GetComponent<PokeScript>().InRange);
         for (int i = 0; i < 3; i++) Game.Tap("ActionA_Player1");
         Assert.Equal(3, Arena.Score.GetPoints(1));
         GameObject popup = GameObject.Find("PopupText(Clone)");
