@@ -64,15 +64,15 @@ public class BearHandler : MonoBehaviour
     // Moves towards the closest player
     void MoveTowardsClosestPlayer()
     {
-        int temp = GetClosestPlayer();
+        int closestPlayer = GetClosestPlayer();
         float step = speed * Time.deltaTime;
         float rotate = 100 * Time.deltaTime;
 
         // GetClosestPlayer returns a one-based number, so subtract 1 for the array.
-        bear.transform.position = Vector3.MoveTowards(bear.transform.position, players[temp - 1].transform.position, step);
+        bear.transform.position = Vector3.MoveTowards(bear.transform.position, players[closestPlayer - 1].transform.position, step);
 
         // Faces along the bear-to-player direction.
-        rigidbody.rotation = Quaternion.LookRotation(Vector3.MoveTowards(bear.transform.position, players[temp - 1].transform.position, rotate) - bear.transform.position, Vector3.up);
+        rigidbody.rotation = Quaternion.LookRotation(Vector3.MoveTowards(bear.transform.position, players[closestPlayer - 1].transform.position, rotate) - bear.transform.position, Vector3.up);
 
         
     }
@@ -94,32 +94,32 @@ public class BearHandler : MonoBehaviour
 
 
 
-        int temp = 1;   // Represents a player, for example player 1, 2 etc.
-        float tempFloat = float.MaxValue;    // Represents the last shortest distance; any joined player's distance is shorter.
+        int closestPlayer = 1;   // Represents a player, for example player 1, 2 etc.
+        float shortestDistance = float.MaxValue;    // Represents the last shortest distance; any joined player's distance is shorter.
 
         for (int i = 1; i <= 4; i++)
         {
             if (playerList.ContainsKey(i))  // Checks if player is played or not.
             {
-                if (tempFloat > playerList[i])  // Checks if the current player has a smaller distance, in that case this player will then be the closest.
+                if (shortestDistance > playerList[i])  // Checks if the current player has a smaller distance, in that case this player will then be the closest.
                 {
-                    temp = i;
-                    tempFloat = playerList[i];
-                    Debug.Log("Closest Player: " + temp);
+                    closestPlayer = i;
+                    shortestDistance = playerList[i];
+                    Debug.Log("Closest Player: " + closestPlayer);
 
                 }
             }
 
         }
-        return temp;
+        return closestPlayer;
     }
     // Checks if the player is close enough to get hit
     bool CanStrike()
     {
         float size = 0.5f;
-        int temp = GetClosestPlayer();
+        int closestPlayer = GetClosestPlayer();
         // Converts the one-based number back to an array index.
-        float closestDistance = CalculateDistance(temp - 1);
+        float closestDistance = CalculateDistance(closestPlayer - 1);
 
         if (closestDistance < size)
         {
@@ -157,9 +157,9 @@ public class BearHandler : MonoBehaviour
                 MoveTowardsClosestPlayer();
                 if (Strike)      // if the bear is in a valid distance, the bear will perform an attack
                 {
-                    int temp = GetClosestPlayer();
-                    KnockBack(temp);
-                    Debug.Log("Björnen slog spelare " + temp);
+                    int closestPlayer = GetClosestPlayer();
+                    KnockBack(closestPlayer);
+                    Debug.Log("Björnen slog spelare " + closestPlayer);
                     rdytoHunt = false;
                     // After a strike: the first second of cooldown holds the attack animation, the
                     // next four stay idle, and then the hunt resumes.

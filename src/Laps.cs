@@ -52,17 +52,17 @@ public class Laps : MonoBehaviour
         {
             if (CheckpointCheckers.getIfCharacterhavePassed(other.GetComponent<Car>().playerNumber))
             {
-                int temInt = other.GetComponent<Car>().playerNumber;
+                int playerNumber = other.GetComponent<Car>().playerNumber;
                 // Resetting before scoring means the car must pass the checkpoint again before the
                 // next lap counts.
-                CheckpointCheckers.resetCheckPoint(temInt);
-                scoreMotor.ChangePoints(temInt, 1);
-                GameLogger.WriteStory("Finished a lap.", "Player " + temInt + " completed a lap and now has " + scoreMotor.GetPoints(temInt) + " points.");
+                CheckpointCheckers.resetCheckPoint(playerNumber);
+                scoreMotor.ChangePoints(playerNumber, 1);
+                GameLogger.WriteStory("Finished a lap.", "Player " + playerNumber + " completed a lap and now has " + scoreMotor.GetPoints(playerNumber) + " points.");
             }
             
             else if (!CheckpointCheckers.getIfCharacterhavePassed(other.GetComponent<Car>().playerNumber))
             {
-                Debug.Log(("Player" + other.GetComponent<Car>().playerNumber + " Has not passed the checkpoint!"));
+                Debug.Log("Player" + other.GetComponent<Car>().playerNumber + " Has not passed the checkpoint!");
             }
 
         }

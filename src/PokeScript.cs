@@ -93,15 +93,15 @@ public class PokeScript : MonoBehaviour
         pos.y += 0.3f;
 
         //Create new instance of the projectile
-        GameObject temp = Instantiate(projectile, pos, gameObject.GetComponent<Transform>().rotation);
+        GameObject firedProjectile = Instantiate(projectile, pos, gameObject.GetComponent<Transform>().rotation);
 
         //Give the projectile some speed
-        temp.GetComponent<Rigidbody>().velocity = temp.transform.forward * 10;
+        firedProjectile.GetComponent<Rigidbody>().velocity = firedProjectile.transform.forward * 10;
 
         //Sub some points for the cost of ammo
         scoreMotor.ChangePoints(playerNumber, -1);
 
         //Destroy the projectile after 3 seconds
-        Destroy(temp, 3);
+        Destroy(firedProjectile, 3);
     }
 }

@@ -160,8 +160,8 @@ public class ScoreMotor : MonoBehaviour
 
             }
 
-            int tempInt;
-            int tempInt1;
+            int tempPlayer;
+            int tempScore;
 
 
             // Bubble sort ascending by score, so the highest score ends in the last row.
@@ -171,14 +171,14 @@ public class ScoreMotor : MonoBehaviour
                 {
                     if (ScoreArray[j, 1] > ScoreArray[j + 1, 1])
                     {
-                        tempInt = ScoreArray[j + 1, 0];
-                        tempInt1 = ScoreArray[j + 1, 1];
+                        tempPlayer = ScoreArray[j + 1, 0];
+                        tempScore = ScoreArray[j + 1, 1];
 
                         ScoreArray[j + 1, 0] = ScoreArray[j, 0];
                         ScoreArray[j + 1, 1] = ScoreArray[j, 1];
 
-                        ScoreArray[j, 0] = tempInt;
-                        ScoreArray[j, 1] = tempInt1;
+                        ScoreArray[j, 0] = tempPlayer;
+                        ScoreArray[j, 1] = tempScore;
                     }
 
                 }

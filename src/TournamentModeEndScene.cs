@@ -43,18 +43,18 @@ public class TournamentModeEndScene : MonoBehaviour
 
         for (int write = 0; write < tempScoreArray.GetLength(0) - 1; write++)
         {
-            float tempPlayerNr = 0, tempInt = 0;
+            float tempPlayerNr = 0, tempScore = 0;
 
             for (int sort = 0; sort < tempScoreArray.GetLength(0) - 1; sort++)
             {
                 if (tempScoreArray[sort, 1] < tempScoreArray[sort + 1, 1])
                 {
                     tempPlayerNr = tempScoreArray[sort + 1, 0];
-                    tempInt = tempScoreArray[sort + 1, 1];
+                    tempScore = tempScoreArray[sort + 1, 1];
                     tempScoreArray[sort + 1, 0] = tempScoreArray[sort, 0];
                     tempScoreArray[sort + 1, 1] = tempScoreArray[sort, 1];
                     tempScoreArray[sort, 0] = tempPlayerNr;
-                    tempScoreArray[sort, 1] = tempInt;
+                    tempScoreArray[sort, 1] = tempScore;
                 }
             }
         }

@@ -174,17 +174,17 @@ public class TurnHandler : MonoBehaviour
         }
 
         // Highest score among players; starts at 0, so a game won on zero points is not possible.
-        int temp = 0;
+        int highestScore = 0;
 
         for (int i = 0; i<playerList.Count; i++)
         {
             // Assumes playerStatsHandlers indexes line up with playerList, as set in Start.
-            if (temp < scoreMotor.GetPoints(playerStatsHandlers[i].PlayerNumber))   // Stores the highest score.
+            if (highestScore < scoreMotor.GetPoints(playerStatsHandlers[i].PlayerNumber))   // Stores the highest score.
             {
-                temp = scoreMotor.GetPoints(playerStatsHandlers[i].PlayerNumber);
+                highestScore = scoreMotor.GetPoints(playerStatsHandlers[i].PlayerNumber);
             }
         }
-        if(temp >= scoreToWin)    // Ends game if any of the players has the required amount of points.
+        if(highestScore >= scoreToWin)    // Ends game if any of the players has the required amount of points.
         {
             EndGame();
         }
@@ -225,9 +225,7 @@ public class TurnHandler : MonoBehaviour
             foreach (Action action in stealActions)
             {
                 action();
-                // Adds a fixed 5 rather than stealValue; the estimate goes stale if stealValue
-                // changes.
-                totalStolenPoints += 5;
+                totalStolenPoints += stealValue;
                 scoreChanged = true;
             }
             // scoreChanged is still false only when no steal ran, so the turn is not counted in
