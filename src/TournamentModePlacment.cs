@@ -47,7 +47,7 @@ public class TournamentModePlacment : MonoBehaviour
     {
         // The ranking is fixed at four slots whatever number of players actually joined.
         int numOfPlayers = 4;
-        float[,] tempScoreArray = new float[4, 2];
+        float[,] tempScoreArray = new float[numOfPlayers, 2];
 
         for (int i = 0; i < numOfPlayers; i++)
         {
@@ -73,7 +73,7 @@ public class TournamentModePlacment : MonoBehaviour
             }
         }
 
-        for (int i = 0; i < 4; i++) {
+        for (int i = 0; i < numOfPlayers; i++) {
             Debug.Log("Player"+(i+1)+" has "+TournamentMode.GetScore(i) + " Score!");
         }
         firstplace = tempScoreArray[0, 0];
