@@ -60,7 +60,7 @@ public class Laps : MonoBehaviour
                 GameLogger.WriteStory("Finished a lap.", "Player " + playerNumber + " completed a lap and now has " + scoreMotor.GetPoints(playerNumber) + " points.");
             }
             
-            else if (!CheckpointCheckers.getIfCharacterhavePassed(other.GetComponent<Car>().playerNumber))
+            else
             {
                 Debug.Log("Player" + other.GetComponent<Car>().playerNumber + " Has not passed the checkpoint!");
             }
